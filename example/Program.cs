@@ -1,7 +1,6 @@
 using System;
 using IxdaZo.Database;
 
-// Usage: [server cacheTime username password port] | [lastSort fromDate toDate]; the database is IxdaZo.db in this folder.
 DatabaseHelper.InitializeDatabase();
 if (args.Length == 5)
     SettingsRepository.UpdateSettings(args[0], int.Parse(args[1]), args[2], args[3], int.Parse(args[4]));
