@@ -13,7 +13,7 @@ namespace IxdaZo.Database
             using (IDbConnection conn = new SqliteConnection(DatabaseHelper.ConnectionString))
             {
                 var settings = conn.QueryFirstOrDefault<Settings>(
-                    "SELECT Server, [Cache Time] as Cachetime, Username, Password, Port, LastSort, FilterFromDate, FilterToDate FROM Settings LIMIT 1");
+                    "SELECT Server, [Cache Time] as CacheTime, Username, Password, Port, LastSort, FilterFromDate, FilterToDate FROM Settings LIMIT 1");
 
                 if (settings == null)
                     return new Settings { Server = "localhost", CacheTime = 180, Username = "Username", Password = "Password", Port = 7080 };
